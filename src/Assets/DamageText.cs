@@ -1,0 +1,98 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DamageText : MonoBehaviour
+{
+    public GameObject my;
+    public Text me;
+    bool dieq;
+    public bool im;
+    public bool skill;
+    int colors = 10;
+    float tool0_plus;
+    float[] tools_ch = new float[] { 5f, 5f, 5f, 30f, 20f, 0f };
+    void die()
+    {
+        Destroy(my.gameObject);
+    }
+    // Start is called before the first frame update
+    void Start()
+    {
+        Invoke("die", 1f);
+        tool0_plus = PlayerPrefs.GetFloat("ad" + PlayerPrefs.GetInt("tool", 0), 1);
+        InvokeRepeating("colora", 0.05f, 0.05f);
+
+        if (PlayerPrefs.GetInt("tool", 0) == 0)
+        {
+            tool0_plus = tool0_plus + tool0_plus * 0.01f * (PlayerPrefs.GetInt("tool0", 2) * tools_ch[PlayerPrefs.GetInt("tool", 0)]);
+        }
+        else if (PlayerPrefs.GetInt("tool", 0) == 1)
+        {
+            tool0_plus = tool0_plus - (tool0_plus * 0.01f * (70 - PlayerPrefs.GetInt("tool1", 1) * 5)) + 1;
+        }
+        else if (PlayerPrefs.GetInt("tool", 0) == 3)
+        {
+            if(PlayerPrefs.GetInt("boss", 1) == 0)
+            {
+
+                tool0_plus = tool0_plus + tool0_plus * 0.01f * (PlayerPrefs.GetInt("tool3", 1) * tools_ch[PlayerPrefs.GetInt("tool", 0)]);
+            }
+        }
+
+
+
+        if (!skill)
+        {
+
+            if (!im)
+            {
+                me.text = GetThousandCommaText(tool0_plus);
+            }
+            else
+            {
+                if (PlayerPrefs.GetInt("tool", 0) != 4)
+                {
+                    me.text = GetThousandCommaText(tool0_plus + tool0_plus * 0.01f * PlayerPrefs.GetInt("luck_ad", 50));
+                }
+                else
+                {
+                    me.text = GetThousandCommaText(tool0_plus + tool0_plus * 0.01f * PlayerPrefs.GetInt("luck_ad", 50) + (tool0_plus + tool0_plus * 0.01f * PlayerPrefs.GetInt("luck_ad", 50)) * 0.01f * (PlayerPrefs.GetFloat("tool4") * tools_ch[PlayerPrefs.GetInt("tool", 0)]));
+                }
+            }
+        }
+        else
+        {
+            me.text = GetThousandCommaText(tool0_plus * 50);
+        }
+    }
+    void colora()
+    {
+        if (!dieq)
+        {
+            colors--;
+            if (!im)
+            {
+                me.color = new Color(1f, 1f, 1f, colors * 0.1f);
+            }
+            else
+            {
+                me.color = new Color(1f, 0f, 0f, colors * 0.1f);
+            }
+            if (colors <= 0)
+            {
+                Destroy(this.gameObject);
+                dieq = true;
+            }
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        transform.Translate(Vector3.up*4f);
+    }
+    public string GetThousandCommaText(float data)
+    {
+        return string.Format($"{{0:#,###}}", data);
+    }
+}
