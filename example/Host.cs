@@ -67,13 +67,13 @@ public static class Host
         var lines = new List<string>();
         foreach (var go in Engine.Objects)
         {
-            var text = go.GetComponent<Text>();
-            var image = go.GetComponent<Image>();
-            var skeleton = go.GetComponent<SkeletonRenderer>();
             if (!go.activeInHierarchy)
             {
                 continue;
             }
+            var text = go.GetComponent<Text>();
+            var image = go.GetComponent<Image>();
+            var skeleton = go.GetComponent<SkeletonRenderer>();
             if (text != null)
             {
                 lines.Add(go.name + ": " + text.text.Replace("\n", " "));
