@@ -73,16 +73,28 @@ namespace UnityEngine
             return (T)Engine.Clone(original, position);
         }
 
-        public static Object FindObjectOfType(Type type)
+        // The components of active objects, in the order their objects were made.
+        static IEnumerable<Component> ActiveComponents()
         {
             foreach (var go in Engine.Objects)
             {
-                foreach (var c in go.components)
+                if (go.activeInHierarchy)
                 {
-                    if (type.IsInstanceOfType(c) && go.activeInHierarchy)
+                    foreach (var c in go.components)
                     {
-                        return c;
+                        yield return c;
                     }
+                }
+            }
+        }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            foreach (var c in ActiveComponents())
+            {
+                if (type.IsInstanceOfType(c))
+                {
+                    return c;
                 }
             }
             return null;
@@ -91,14 +103,11 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var found = new List<T>();
-            foreach (var go in Engine.Objects)
+            foreach (var c in ActiveComponents())
             {
-                foreach (var c in go.components)
+                if (c is T)
                 {
-                    if (c is T && go.activeInHierarchy)
-                    {
-                        found.Add((T)(Object)c);
-                    }
+                    found.Add((T)(Object)c);
                 }
             }
             return found.ToArray();
