@@ -201,9 +201,9 @@ public class MainSceneTests : SceneTest
     }
 
     [Fact]
-    public void CriticalUpgradesRaiseLuckAndChargeAsBoojuckComputes()
+    public void CriticalUpgradesRaiseLuckAndChargeTheShownPrice()
     {
-        PlayerPrefs.SetFloat("gold", 20000);
+        PlayerPrefs.SetFloat("gold", 12501);
         Start(Scenes.Main);
         Click("Upgrade");
         Host.Frame();
@@ -212,14 +212,16 @@ public class MainSceneTests : SceneTest
         Assert.Contains("spack_ad_price: 12,500", Screen);
         Click("CritChance");
         Assert.Equal(5.1f, PlayerPrefs.GetFloat("luck"), 3);
-        Assert.Equal(19996.8f, PlayerPrefs.GetFloat("gold"), 1);
+        Assert.Equal(12500f, PlayerPrefs.GetFloat("gold"), 1);
         Assert.Contains("spack_per: 5.1%", Screen);
         Click("CritDamage");
         Assert.Equal(52, PlayerPrefs.GetInt("luck_ad"));
-        Assert.Equal(5936f, PlayerPrefs.GetFloat("gold"), 1);
-        Click("CritDamage");
-        Assert.Equal(52, PlayerPrefs.GetInt("luck_ad"));
+        Assert.Equal(0f, PlayerPrefs.GetFloat("gold"), 1);
         Assert.Contains("spack_ad: 52%", Screen);
+        PlayerPrefs.SetInt("luck_ad", 1292);
+        Click("CritDamage");
+        Assert.Equal(1292, PlayerPrefs.GetInt("luck_ad"));
+        Assert.Equal(0f, PlayerPrefs.GetFloat("gold"), 1);
     }
 
     [Fact]
@@ -245,6 +247,30 @@ public class MainSceneTests : SceneTest
         Click("Enhance15");
         Assert.Equal(2, PlayerPrefs.GetInt("tool0"));
         Assert.DoesNotContain(Screen, l => l.StartsWith("box"));
+
+        PlayerPrefs.SetInt("tool0", 47);
+        Host.Frame();
+        Assert.Contains("Enhance100: 2,209,000,000", Screen);
+        Click("Enhance100");
+        Assert.Equal(0f, PlayerPrefs.GetFloat("gold"));
+        Assert.Equal(47, PlayerPrefs.GetInt("tool0"));
+    }
+
+    [Fact]
+    public void TheDelayAndSpecialToolsShowTheirOwnTexts()
+    {
+        PlayerPrefs.SetInt("tool", 1);
+        PlayerPrefs.SetInt("tool1", 2);
+        PlayerPrefs.SetFloat("gold", 4000000);
+        Start(Scenes.Main);
+        Click("Tools");
+        Assert.Contains("Before: Delay -72%", Screen);
+        Click("Enhance100");
+        Host.Wait(4.1f);
+        Assert.Contains("After: Delay -70%", Screen);
+        PlayerPrefs.SetInt("tool", 5);
+        Click("EnhanceOk", "ToolsEnd", "Tools");
+        Assert.Contains("Before: Special", Screen);
     }
 
     [Fact]

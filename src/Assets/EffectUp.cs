@@ -92,20 +92,20 @@ public class EffectUp : MonoBehaviour
         Before.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1) * tools_ch[tools]).ToString("0") + back_text[tools];
         if (tools == 1)
         {
-            Before.text = front_text[level] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1)) + 5).ToString("0") + back_text[tools];
+            Before.text = front_text[tools] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1)) + 5).ToString("0") + back_text[tools];
         }else if(tools == 5)
         {
-            Before.text = front_text[level];
+            Before.text = front_text[tools];
 
         }
         After.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1) * tools_ch[tools]).ToString("0") + back_text[tools];
         if (tools == 1)
         {
-            After.text = front_text[level] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1)) + 5).ToString("0") + back_text[tools];
+            After.text = front_text[tools] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1)) + 5).ToString("0") + back_text[tools];
         }
         else if (tools == 5)
         {
-            After.text = front_text[level];
+            After.text = front_text[tools];
 
         }
 
@@ -155,21 +155,21 @@ public class EffectUp : MonoBehaviour
         Before.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1) * tools_ch[tools]).ToString("0") + back_text[tools];
         if (tools == 1)
         {
-            Before.text = front_text[level] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1)) + 5).ToString("0") + back_text[tools];
+            Before.text = front_text[tools] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1)) + 5).ToString("0") + back_text[tools];
         }
         else if (tools == 5)
         {
-            Before.text = front_text[level];
+            Before.text = front_text[tools];
 
         }
         After.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1) * tools_ch[tools]).ToString("0") + back_text[tools];
         if (tools == 1)
         {
-            After.text = front_text[level] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1)) + 5).ToString("0") + back_text[tools];
+            After.text = front_text[tools] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1)) + 5).ToString("0") + back_text[tools];
         }
         else if (tools == 5)
         {
-            After.text = front_text[level];
+            After.text = front_text[tools];
 
         }
 
@@ -204,9 +204,9 @@ public class EffectUp : MonoBehaviour
         }
 
         level = PlayerPrefs.GetInt("tool" + PlayerPrefs.GetInt("tool", 0).ToString());
-        if (PlayerPrefs.GetFloat("gold", 0)>= level * level * 10000 * a)
+        if (PlayerPrefs.GetFloat("gold", 0)>= level * level * 10000f * a)
         {
-            PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold", 0) - level * level * 10000 * a);
+            PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold", 0) - level * level * 10000f * a);
 
             if (Random.Range(0, 100) <= per)
             {
@@ -233,9 +233,9 @@ public class EffectUp : MonoBehaviour
     {
         level = PlayerPrefs.GetInt("tool" + PlayerPrefs.GetInt("tool", 0).ToString());
 
-        Up_price[0].text = GetThousandCommaText(level * level * 10000);
-        Up_price[1].text = GetThousandCommaText(level * level * 10000 * 5);
-        Up_price[2].text = GetThousandCommaText(level * level * 10000 * 100);
+        Up_price[0].text = GetThousandCommaText(level * level * 10000f);
+        Up_price[1].text = GetThousandCommaText(level * level * 10000f * 5);
+        Up_price[2].text = GetThousandCommaText(level * level * 10000f * 100);
         if (level > 1)
         {
             if (!PlayerPrefs.GetString("lang", "English").Equals("Korean"))

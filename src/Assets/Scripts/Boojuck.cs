@@ -19,8 +19,8 @@ public class Boojuck : MonoBehaviour
         {
             if ((PlayerPrefs.GetFloat("luck", 5f) - 5f) * (PlayerPrefs.GetFloat("luck", 5f) - 5f) * (PlayerPrefs.GetFloat("luck", 5f) - 5f) * 10f * 3f * 140f + 1 <= PlayerPrefs.GetFloat("gold", 0))
             {
+                PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold", 0) - ((PlayerPrefs.GetFloat("luck", 5f) - 5f) * (PlayerPrefs.GetFloat("luck", 5f) - 5f) * (PlayerPrefs.GetFloat("luck", 5f) - 5f) * 10f * 3f * 140f + 1));
                 PlayerPrefs.SetFloat("luck", PlayerPrefs.GetFloat("luck", 5f) + 0.1f);
-                PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold", 0) - (PlayerPrefs.GetFloat("luck", 5f) - 5f) * (PlayerPrefs.GetFloat("luck", 5f) - 5f) * (PlayerPrefs.GetFloat("luck", 5f) - 5f) * 10f * 3f * 140f + 1);
             }
             else
             {
@@ -29,10 +29,10 @@ public class Boojuck : MonoBehaviour
         }
         else
         {
-            if (PlayerPrefs.GetInt("luck_ad", 50) * PlayerPrefs.GetInt("luck_ad", 50) * PlayerPrefs.GetInt("luck_ad", 50) * 0.1f <= PlayerPrefs.GetFloat("gold", 0))
+            if ((float)PlayerPrefs.GetInt("luck_ad", 50) * PlayerPrefs.GetInt("luck_ad", 50) * PlayerPrefs.GetInt("luck_ad", 50) * 0.1f <= PlayerPrefs.GetFloat("gold", 0))
             {
+                PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold", 0) - (float)PlayerPrefs.GetInt("luck_ad", 50) * PlayerPrefs.GetInt("luck_ad", 50) * PlayerPrefs.GetInt("luck_ad", 50) * 0.1f);
                 PlayerPrefs.SetInt("luck_ad", PlayerPrefs.GetInt("luck_ad", 50) + 2);
-                PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold", 0) - PlayerPrefs.GetInt("luck_ad", 50) * PlayerPrefs.GetInt("luck_ad", 50) * PlayerPrefs.GetInt("luck_ad", 50) * 0.1f);
             }
             else
             {
@@ -46,7 +46,7 @@ public class Boojuck : MonoBehaviour
         spack_per.text = GetThousandCommaText(PlayerPrefs.GetFloat("luck", 5f)) + "%";
         spack_ad.text = PlayerPrefs.GetInt("luck_ad", 50).ToString() + "%";
         spack_per_price.text = GetThousandCommaText0((PlayerPrefs.GetFloat("luck", 5f) - 5f) * (PlayerPrefs.GetFloat("luck", 5f) - 5f) * (PlayerPrefs.GetFloat("luck", 5f) - 5f) * 10f * 3f * 140f + 1f);
-        spack_ad_price.text = GetThousandCommaText0(PlayerPrefs.GetInt("luck_ad", 50) * PlayerPrefs.GetInt("luck_ad", 50) * PlayerPrefs.GetInt("luck_ad", 50) * 0.1f);
+        spack_ad_price.text = GetThousandCommaText0((float)PlayerPrefs.GetInt("luck_ad", 50) * PlayerPrefs.GetInt("luck_ad", 50) * PlayerPrefs.GetInt("luck_ad", 50) * 0.1f);
     }
     void Start()
     {
