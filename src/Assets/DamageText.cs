@@ -9,8 +9,8 @@ public class DamageText : MonoBehaviour
     public bool im;
     public bool skill;
     int colors = 10;
-    float tool0_plus;
-    float[] tools_ch = new float[] { 5f, 5f, 5f, 30f, 20f, 0f };
+    float damage;
+    float[] tool_bonus_per_level = new float[] { 5f, 5f, 5f, 30f, 20f, 0f };
     void die()
     {
         Destroy(my.gameObject);
@@ -19,23 +19,23 @@ public class DamageText : MonoBehaviour
     void Start()
     {
         Invoke("die", 1f);
-        tool0_plus = PlayerPrefs.GetFloat("ad" + PlayerPrefs.GetInt("tool", 0), 1);
+        damage = PlayerPrefs.GetFloat("ad" + PlayerPrefs.GetInt("tool", 0), 1);
         InvokeRepeating("colora", 0.05f, 0.05f);
 
         if (PlayerPrefs.GetInt("tool", 0) == 0)
         {
-            tool0_plus = tool0_plus + tool0_plus * 0.01f * (PlayerPrefs.GetInt("tool0", 2) * tools_ch[PlayerPrefs.GetInt("tool", 0)]);
+            damage = damage + damage * 0.01f * (PlayerPrefs.GetInt("tool0", 2) * tool_bonus_per_level[PlayerPrefs.GetInt("tool", 0)]);
         }
         else if (PlayerPrefs.GetInt("tool", 0) == 1)
         {
-            tool0_plus = tool0_plus - (tool0_plus * 0.01f * (70 - PlayerPrefs.GetInt("tool1", 1) * 5)) + 1;
+            damage = damage - (damage * 0.01f * (70 - PlayerPrefs.GetInt("tool1", 1) * 5)) + 1;
         }
         else if (PlayerPrefs.GetInt("tool", 0) == 3)
         {
             if(PlayerPrefs.GetInt("boss", 1) == 0)
             {
 
-                tool0_plus = tool0_plus + tool0_plus * 0.01f * (PlayerPrefs.GetInt("tool3", 1) * tools_ch[PlayerPrefs.GetInt("tool", 0)]);
+                damage = damage + damage * 0.01f * (PlayerPrefs.GetInt("tool3", 1) * tool_bonus_per_level[PlayerPrefs.GetInt("tool", 0)]);
             }
         }
 
@@ -46,23 +46,23 @@ public class DamageText : MonoBehaviour
 
             if (!im)
             {
-                me.text = GetThousandCommaText(tool0_plus);
+                me.text = GetThousandCommaText(damage);
             }
             else
             {
                 if (PlayerPrefs.GetInt("tool", 0) != 4)
                 {
-                    me.text = GetThousandCommaText(tool0_plus + tool0_plus * 0.01f * PlayerPrefs.GetInt("luck_ad", 50));
+                    me.text = GetThousandCommaText(damage + damage * 0.01f * PlayerPrefs.GetInt("luck_ad", 50));
                 }
                 else
                 {
-                    me.text = GetThousandCommaText(tool0_plus + tool0_plus * 0.01f * PlayerPrefs.GetInt("luck_ad", 50) + (tool0_plus + tool0_plus * 0.01f * PlayerPrefs.GetInt("luck_ad", 50)) * 0.01f * (PlayerPrefs.GetFloat("tool4") * tools_ch[PlayerPrefs.GetInt("tool", 0)]));
+                    me.text = GetThousandCommaText(damage + damage * 0.01f * PlayerPrefs.GetInt("luck_ad", 50) + (damage + damage * 0.01f * PlayerPrefs.GetInt("luck_ad", 50)) * 0.01f * (PlayerPrefs.GetFloat("tool4") * tool_bonus_per_level[PlayerPrefs.GetInt("tool", 0)]));
                 }
             }
         }
         else
         {
-            me.text = GetThousandCommaText(tool0_plus * 50);
+            me.text = GetThousandCommaText(damage * 50);
         }
     }
     void colora()

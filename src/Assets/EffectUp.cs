@@ -23,7 +23,7 @@ public class EffectUp : MonoBehaviour
     int level;
     int tools;
     public Text[] gojung;
-    float[] tools_ch = new float[] { 5f, 5f, 5f, 30f, 20f, 0f };
+    float[] tool_bonus_per_level = new float[] { 5f, 5f, 5f, 30f, 20f, 0f };
     string[] ko = new string[] { "현재", "강화후", "강화 성공 확률", "강화 성공 확률", "강화 성공 확률" };
     string[] en = new string[] { "Now", "After", "Probability of success", "Probability of success", "Probability of success" };
     // Start is called before the first frame update
@@ -89,7 +89,7 @@ public class EffectUp : MonoBehaviour
         }
 
         tools = PlayerPrefs.GetInt("tool", 0);
-        Before.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1) * tools_ch[tools]).ToString("0") + back_text[tools];
+        Before.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1) * tool_bonus_per_level[tools]).ToString("0") + back_text[tools];
         if (tools == 1)
         {
             Before.text = front_text[tools] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1)) + 5).ToString("0") + back_text[tools];
@@ -98,7 +98,7 @@ public class EffectUp : MonoBehaviour
             Before.text = front_text[tools];
 
         }
-        After.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1) * tools_ch[tools]).ToString("0") + back_text[tools];
+        After.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1) * tool_bonus_per_level[tools]).ToString("0") + back_text[tools];
         if (tools == 1)
         {
             After.text = front_text[tools] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1)) + 5).ToString("0") + back_text[tools];
@@ -152,7 +152,7 @@ public class EffectUp : MonoBehaviour
 
 
         tools = PlayerPrefs.GetInt("tool", 0);
-        Before.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1) * tools_ch[tools]).ToString("0") + back_text[tools];
+        Before.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1) * tool_bonus_per_level[tools]).ToString("0") + back_text[tools];
         if (tools == 1)
         {
             Before.text = front_text[tools] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1)) + 5).ToString("0") + back_text[tools];
@@ -162,7 +162,7 @@ public class EffectUp : MonoBehaviour
             Before.text = front_text[tools];
 
         }
-        After.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1) * tools_ch[tools]).ToString("0") + back_text[tools];
+        After.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1) * tool_bonus_per_level[tools]).ToString("0") + back_text[tools];
         if (tools == 1)
         {
             After.text = front_text[tools] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1)) + 5).ToString("0") + back_text[tools];

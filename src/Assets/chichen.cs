@@ -23,8 +23,8 @@ public class chichen : MonoBehaviour {
     public GameObject Lucky_text;
     public GameObject skill_text;
 
-    float tool0_plus;
-    float[] tools_ch = { 5.0f, 5.0f, 5.0f,30.0f,20.0f,0.0f };
+    float damage;
+    float[] tool_bonus_per_level = { 5.0f, 5.0f, 5.0f,30.0f,20.0f,0.0f };
 
     // Use this for initialization
     void Start () {
@@ -56,14 +56,14 @@ public class chichen : MonoBehaviour {
             Anis("Hit", false);
         }
 
-        tool0_plus = PlayerPrefs.GetFloat("ad" + PlayerPrefs.GetInt("tool", 0).ToString(), 1);
+        damage = PlayerPrefs.GetFloat("ad" + PlayerPrefs.GetInt("tool", 0).ToString(), 1);
         if(PlayerPrefs.GetInt("tool",0)==0)
         {
-            tool0_plus = tool0_plus + tool0_plus * 0.01f * (PlayerPrefs.GetInt("tool0", 2) * tools_ch[PlayerPrefs.GetInt("tool", 0)]);
+            damage = damage + damage * 0.01f * (PlayerPrefs.GetInt("tool0", 2) * tool_bonus_per_level[PlayerPrefs.GetInt("tool", 0)]);
         }
         else if (PlayerPrefs.GetInt("tool", 0) == 1)
         {
-            tool0_plus = tool0_plus - tool0_plus * 0.01f * (70 - PlayerPrefs.GetInt("tool1") * 5 + 1);
+            damage = damage - damage * 0.01f * (70 - PlayerPrefs.GetInt("tool1") * 5 + 1);
         }
 
         if (col.transform.tag != "skill")
@@ -72,24 +72,24 @@ public class chichen : MonoBehaviour {
             {
                 if (PlayerPrefs.GetInt("tool", 0) != 4)
                 {
-                    HP -= tool0_plus + ((tool0_plus * 0.01f) * PlayerPrefs.GetInt("luck_ad", 50));
+                    HP -= damage + ((damage * 0.01f) * PlayerPrefs.GetInt("luck_ad", 50));
                 }
                 else
                 {
-                    HP -= (tool0_plus + ((tool0_plus * 0.01f) * PlayerPrefs.GetInt("luck_ad", 50))+ (tool0_plus * 0.01f) * PlayerPrefs.GetInt("luck_ad", 50))* 0.01f * (PlayerPrefs.GetInt("tool4") * tools_ch[PlayerPrefs.GetInt("tool", 0)]);
+                    HP -= (damage + ((damage * 0.01f) * PlayerPrefs.GetInt("luck_ad", 50))+ (damage * 0.01f) * PlayerPrefs.GetInt("luck_ad", 50))* 0.01f * (PlayerPrefs.GetInt("tool4") * tool_bonus_per_level[PlayerPrefs.GetInt("tool", 0)]);
                 }
                 Instantiate(Lucky_text, Spone_point.transform.position, Quaternion.identity);
             }
             else
             {
-                HP -= tool0_plus;
+                HP -= damage;
                 Instantiate(UP_text, Spone_point.transform.position, Quaternion.identity);
             }
             
         }
         else
         {
-            HP -= tool0_plus * 50;
+            HP -= damage * 50;
             Instantiate(skill_text, Spone_point.transform.position, Quaternion.identity);
         }
         HP_gage.fillAmount = HP / HP_max;
@@ -100,7 +100,7 @@ public class chichen : MonoBehaviour {
 
             if (PlayerPrefs.GetInt("tool", 0) == 2)
             {
-                getMoney = getMoney + getMoney * 0.01f * PlayerPrefs.GetInt("tool2", 1) * tools_ch[PlayerPrefs.GetInt("tool", 0)];
+                getMoney = getMoney + getMoney * 0.01f * PlayerPrefs.GetInt("tool2", 1) * tool_bonus_per_level[PlayerPrefs.GetInt("tool", 0)];
             }
             PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold", 0) + getMoney);
             getMoney = getMoney_save;
