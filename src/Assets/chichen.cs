@@ -49,11 +49,11 @@ public class chichen : MonoBehaviour {
 
         if (who== false)
         {
-            Anis("04. hit", false);
+            PlayAnimation("04. hit", false);
         }
         else
         {
-            Anis("Hit", false);
+            PlayAnimation("Hit", false);
         }
 
         damage = PlayerPrefs.GetFloat("ad" + PlayerPrefs.GetInt("tool", 0).ToString(), 1);
@@ -116,16 +116,16 @@ public class chichen : MonoBehaviour {
     {
         if (who == false)
         {
-            Anis("01. idle", true);
+            PlayAnimation("01. idle", true);
         }
         else
         {
-            Anis("Idle", true);
+            PlayAnimation("Idle", true);
         }
     }
 
-    void Anis(string name, bool move)
+    void PlayAnimation(string name, bool loop)
     {
-        chicken.state.SetAnimation(0, name, move);
+        chicken.state.SetAnimation(0, name, loop);
     }
 }
