@@ -5,10 +5,10 @@ public class DamageText : MonoBehaviour
 {
     public GameObject my;
     public Text me;
-    bool dieq;
+    bool faded;
     public bool im;
     public bool skill;
-    int colors = 10;
+    int fade_steps = 10;
     float damage;
     float[] tool_bonus_per_level = new float[] { 5f, 5f, 5f, 30f, 20f, 0f };
     void die()
@@ -67,21 +67,21 @@ public class DamageText : MonoBehaviour
     }
     void colora()
     {
-        if (!dieq)
+        if (!faded)
         {
-            colors--;
+            fade_steps--;
             if (!im)
             {
-                me.color = new Color(1f, 1f, 1f, colors * 0.1f);
+                me.color = new Color(1f, 1f, 1f, fade_steps * 0.1f);
             }
             else
             {
-                me.color = new Color(1f, 0f, 0f, colors * 0.1f);
+                me.color = new Color(1f, 0f, 0f, fade_steps * 0.1f);
             }
-            if (colors <= 0)
+            if (fade_steps <= 0)
             {
                 Destroy(this.gameObject);
-                dieq = true;
+                faded = true;
             }
         }
     }
