@@ -14,14 +14,14 @@ public class EffectUp : MonoBehaviour
     public Text fail_m;
     public Text After;
     public Text[] Up_price;
-    bool d;
-    bool off_on;
+    bool succeeded;
+    bool result_shown;
     public string[] front_text;
     public string[] back_text;
     public string[] front_text_en;
     public string[] back_text_en;
     int level;
-    int tools;
+    int tool;
     public Text[] gojung;
     float[] tool_bonus_per_level = new float[] { 5f, 5f, 5f, 30f, 20f, 0f };
     string[] ko = new string[] { "현재", "강화후", "강화 성공 확률", "강화 성공 확률", "강화 성공 확률" };
@@ -78,45 +78,45 @@ public class EffectUp : MonoBehaviour
 
 
         level = PlayerPrefs.GetInt("tool" + PlayerPrefs.GetInt("tool", 0).ToString());
-        tools = PlayerPrefs.GetInt("tool", 0);
+        tool = PlayerPrefs.GetInt("tool", 0);
         if (!PlayerPrefs.GetString("lang", "English").Equals("Korean"))
         {
-            Name.text = name_str_en[tools] + " [+" + level.ToString() + "]";
+            Name.text = name_str_en[tool] + " [+" + level.ToString() + "]";
         }
         else
         {
-            Name.text = name_str[tools] + " [+" + level.ToString() + "]";
+            Name.text = name_str[tool] + " [+" + level.ToString() + "]";
         }
 
-        tools = PlayerPrefs.GetInt("tool", 0);
-        Before.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1) * tool_bonus_per_level[tools]).ToString("0") + back_text[tools];
-        if (tools == 1)
+        tool = PlayerPrefs.GetInt("tool", 0);
+        Before.text = front_text[tool] + ((PlayerPrefs.GetInt("tool" + tool.ToString(), tool == 0 ? 1 : 0) + 1) * tool_bonus_per_level[tool]).ToString("0") + back_text[tool];
+        if (tool == 1)
         {
-            Before.text = front_text[tools] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1)) + 5).ToString("0") + back_text[tools];
-        }else if(tools == 5)
+            Before.text = front_text[tool] + ((70 - (PlayerPrefs.GetInt("tool" + tool.ToString(), tool == 0 ? 1 : 0) + 1)) + 5).ToString("0") + back_text[tool];
+        }else if(tool == 5)
         {
-            Before.text = front_text[tools];
+            Before.text = front_text[tool];
 
         }
-        After.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1) * tool_bonus_per_level[tools]).ToString("0") + back_text[tools];
-        if (tools == 1)
+        After.text = front_text[tool] + ((PlayerPrefs.GetInt("tool" + tool.ToString(), tool == 0 ? 1 : 0) + 1 + 1) * tool_bonus_per_level[tool]).ToString("0") + back_text[tool];
+        if (tool == 1)
         {
-            After.text = front_text[tools] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1)) + 5).ToString("0") + back_text[tools];
+            After.text = front_text[tool] + ((70 - (PlayerPrefs.GetInt("tool" + tool.ToString(), tool == 0 ? 1 : 0) + 1 + 1)) + 5).ToString("0") + back_text[tool];
         }
-        else if (tools == 5)
+        else if (tool == 5)
         {
-            After.text = front_text[tools];
+            After.text = front_text[tool];
 
         }
 
 
     }
-    void up(bool st)
+    void PlayResult(bool success)
     {
         box.gameObject.SetActive(true);
         Satr.gameObject.SetActive(true);
-        d = st;
-        if (st)
+        succeeded = success;
+        if (success)
         {
             box.AnimationState.SetAnimation(0, "success", false);
             Invoke("sec", 4f);
@@ -129,47 +129,47 @@ public class EffectUp : MonoBehaviour
     }
     void sec()
     {
-        off_on = true;
+        result_shown = true;
         if (!PlayerPrefs.GetString("lang", "English").Equals("Korean"))
         {
-            up_s.text = d ? "Success" : "Fail";
+            up_s.text = succeeded ? "Success" : "Fail";
         }
         else
         {
-            up_s.text = d ? "성공" : "실패";
+            up_s.text = succeeded ? "성공" : "실패";
         }
         level = PlayerPrefs.GetInt("tool" + PlayerPrefs.GetInt("tool", 0).ToString());
-        tools = PlayerPrefs.GetInt("tool", 0);
+        tool = PlayerPrefs.GetInt("tool", 0);
 
         if (!PlayerPrefs.GetString("lang", "English").Equals("Korean"))
         {
-            Name.text = name_str_en[tools] + " [+" + level.ToString() + "]";
+            Name.text = name_str_en[tool] + " [+" + level.ToString() + "]";
         }
         else
         {
-            Name.text = name_str[tools] + " [+" + level.ToString() + "]";
+            Name.text = name_str[tool] + " [+" + level.ToString() + "]";
         }
 
 
-        tools = PlayerPrefs.GetInt("tool", 0);
-        Before.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1) * tool_bonus_per_level[tools]).ToString("0") + back_text[tools];
-        if (tools == 1)
+        tool = PlayerPrefs.GetInt("tool", 0);
+        Before.text = front_text[tool] + ((PlayerPrefs.GetInt("tool" + tool.ToString(), tool == 0 ? 1 : 0) + 1) * tool_bonus_per_level[tool]).ToString("0") + back_text[tool];
+        if (tool == 1)
         {
-            Before.text = front_text[tools] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1)) + 5).ToString("0") + back_text[tools];
+            Before.text = front_text[tool] + ((70 - (PlayerPrefs.GetInt("tool" + tool.ToString(), tool == 0 ? 1 : 0) + 1)) + 5).ToString("0") + back_text[tool];
         }
-        else if (tools == 5)
+        else if (tool == 5)
         {
-            Before.text = front_text[tools];
+            Before.text = front_text[tool];
 
         }
-        After.text = front_text[tools] + ((PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1) * tool_bonus_per_level[tools]).ToString("0") + back_text[tools];
-        if (tools == 1)
+        After.text = front_text[tool] + ((PlayerPrefs.GetInt("tool" + tool.ToString(), tool == 0 ? 1 : 0) + 1 + 1) * tool_bonus_per_level[tool]).ToString("0") + back_text[tool];
+        if (tool == 1)
         {
-            After.text = front_text[tools] + ((70 - (PlayerPrefs.GetInt("tool" + tools.ToString(), tools == 0 ? 1 : 0) + 1 + 1)) + 5).ToString("0") + back_text[tools];
+            After.text = front_text[tool] + ((70 - (PlayerPrefs.GetInt("tool" + tool.ToString(), tool == 0 ? 1 : 0) + 1 + 1)) + 5).ToString("0") + back_text[tool];
         }
-        else if (tools == 5)
+        else if (tool == 5)
         {
-            After.text = front_text[tools];
+            After.text = front_text[tool];
 
         }
 
@@ -177,45 +177,45 @@ public class EffectUp : MonoBehaviour
     }
     public void End()
     {
-        if (off_on)
+        if (result_shown)
         {
             box.gameObject.SetActive(false);
             Satr.gameObject.SetActive(false);
             up_s.text = string.Empty;
-            off_on = false;
+            result_shown = false;
         }
 
     }
     public void GoUp(int per)
     {
-        int a = 1;
+        int price_scale = 1;
 
         if (per == 15)
         {
-            a = 1;
+            price_scale = 1;
         }
         else if (per == 55)
         {
-            a = 5;
+            price_scale = 5;
         }
         else
         {
-            a = 100;
+            price_scale = 100;
         }
 
         level = PlayerPrefs.GetInt("tool" + PlayerPrefs.GetInt("tool", 0).ToString());
-        if (PlayerPrefs.GetFloat("gold", 0)>= level * level * 10000f * a)
+        if (PlayerPrefs.GetFloat("gold", 0)>= level * level * 10000f * price_scale)
         {
-            PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold", 0) - level * level * 10000f * a);
+            PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold", 0) - level * level * 10000f * price_scale);
 
             if (Random.Range(0, 100) <= per)
             {
-                up(true);
+                PlayResult(true);
                 PlayerPrefs.SetInt("tool" + PlayerPrefs.GetInt("tool", 0).ToString(), level + 1);
             }
             else
             {
-                up(false);
+                PlayResult(false);
                 if (level > 1)
                 {
                     PlayerPrefs.SetInt("tool" + PlayerPrefs.GetInt("tool", 0).ToString(), level - 1);
