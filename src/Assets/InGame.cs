@@ -25,7 +25,7 @@ public class InGame : MonoBehaviour
     public bool[] skillboo = new bool[3];
     public float[] skill_count = new float[3];
     float[] skill_count_max = new float[3] { 100f, 0f, 200f };
-    float[] somoo = new float[3] { 25f, 50f, 60f };
+    float[] skill_cost = new float[3] { 25f, 50f, 60f };
     public float hSliderValue = 50f;
     public float hSliderValue_speed = 10f;
     public float hSliderValue_scale = 10f;
@@ -150,10 +150,10 @@ public class InGame : MonoBehaviour
             return;
         }
 
-        if (now_gage - somoo[what] >= 0f && !skillboo[what])
+        if (now_gage - skill_cost[what] >= 0f && !skillboo[what])
         {
             skillboo[what] = true;
-            now_gage -= somoo[what];
+            now_gage -= skill_cost[what];
             skill_count[what] = skill_count_max[what];
             skill_gage[what].fillAmount = skill_count[what] / skill_count_max[what];
 
@@ -187,15 +187,15 @@ public class InGame : MonoBehaviour
         {
             if(i == 0)
             {
-                no_mp[i].gameObject.SetActive(!skillboo[i] && now_gage < somoo[i]);
+                no_mp[i].gameObject.SetActive(!skillboo[i] && now_gage < skill_cost[i]);
             }
             else if (i == 1 && PlayerPrefs.GetFloat("die14", 0) >= 1)
             {
-                no_mp[i].gameObject.SetActive(!skillboo[i] && now_gage < somoo[i]);
+                no_mp[i].gameObject.SetActive(!skillboo[i] && now_gage < skill_cost[i]);
             }
             else if (i == 2 && PlayerPrefs.GetFloat("skill3", 0) >= 1)
             {
-                no_mp[i].gameObject.SetActive(!skillboo[i] && now_gage < somoo[i]);
+                no_mp[i].gameObject.SetActive(!skillboo[i] && now_gage < skill_cost[i]);
             }
             
 
