@@ -140,7 +140,7 @@ public class InGame : MonoBehaviour
 
         if (what == 3 && PlayerPrefs.GetInt("potion", 0) >= 1)
         {
-            now_gage = 100f;
+            now_gage = max_gage;
             SoundPlay();
             PlayerPrefs.SetInt("potion", PlayerPrefs.GetInt("potion", 0) - 1);
             return;
