@@ -29,10 +29,10 @@ public class Main : MonoBehaviour {
     public Text[] Langs;
     public Text GoButton;
 
-    bool i_bool;
-    bool start_bool;
+    bool go_alpha_rising;
+    bool go_blinking;
 
-    int i = 100;
+    int go_alpha = 100;
 
     public Image game_ready_view;
     public Text Monster_name_text;
@@ -85,25 +85,25 @@ public class Main : MonoBehaviour {
 
     void sec_loop()
     {
-        if(start_bool==true)
+        if(go_blinking==true)
         {
-            if (i_bool == true)
+            if (go_alpha_rising == true)
             {
-                i++;
-                if (i >= 100)
+                go_alpha++;
+                if (go_alpha >= 100)
                 {
-                    i_bool = false;
+                    go_alpha_rising = false;
                 }
             }
             else
             {
-                i--;
-                if (i <= 0)
+                go_alpha--;
+                if (go_alpha <= 0)
                 {
-                    i_bool = true;
+                    go_alpha_rising = true;
                 }
             }
-            GoButton.color = new Color(1, 1, 1, i * 0.01f);
+            GoButton.color = new Color(1, 1, 1, go_alpha * 0.01f);
         }
         
     }
@@ -139,7 +139,7 @@ public class Main : MonoBehaviour {
             }
         }
 
-        start_bool = false;
+        go_blinking = false;
 
         audio = gameObject.AddComponent<AudioSource>();
         audio.clip = effect_sound;
@@ -180,7 +180,7 @@ public class Main : MonoBehaviour {
 	{
         if (PlayerPrefs.GetFloat("die"+ (PlayerPrefs.GetInt("stage", 1)-1).ToString(), 0) >= 1.0f || PlayerPrefs.GetInt("stage", 1) == 1)
         {
-            start_bool = true;
+            go_blinking = true;
             GoButton.gameObject.SetActive(true);
             No_go.gameObject.SetActive(false);
         }
@@ -220,7 +220,7 @@ public class Main : MonoBehaviour {
     }
 	public void GameReadyEnd()
 	{
-        start_bool = false;
+        go_blinking = false;
         SoundPlay();
         game_ready_view.gameObject.SetActive(false);
     }
@@ -269,7 +269,7 @@ public class Main : MonoBehaviour {
 
         if (PlayerPrefs.GetFloat("die" + (PlayerPrefs.GetInt("stage", 1) - 1).ToString(), 0) >= 1.0f || PlayerPrefs.GetInt("stage", 1) == 1)
         {
-            start_bool = true;
+            go_blinking = true;
             GoButton.gameObject.SetActive(true);
             No_go.gameObject.SetActive(false);
         }
@@ -314,7 +314,7 @@ public class Main : MonoBehaviour {
     public void GameStart()
 	{
         PlayerPrefs.SetInt("boss", 1);
-        start_bool = false;
+        go_blinking = false;
         SoundPlay();
         game_ready_view.gameObject.SetActive(false);
         for(int i=0; i<monster.Length; i++)
