@@ -363,8 +363,7 @@ public class Main : MonoBehaviour {
     {
         if (isSuccess)
         {
-            float tmp = PlayerPrefs.GetFloat("HighScore",0);
-            Social.ReportScore((long)tmp, leaderBoardId, (bool success) =>
+            Social.ReportScore((long)PlayerPrefs.GetFloat("HighScore",0), leaderBoardId, (bool success) =>
             {
                 if (success) PlayGamesPlatform.Instance.ShowLeaderboardUI(leaderBoardId);
                 else { }

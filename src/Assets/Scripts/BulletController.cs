@@ -28,7 +28,7 @@ public class BulletController : MonoBehaviour
     {
         if (!s &&col.transform.tag == "mon")
         {
-            GameObject Effect = Instantiate(ImpactEffect, this.transform.position, Quaternion.identity);
+            Instantiate(ImpactEffect, this.transform.position, Quaternion.identity);
             Destroy(this.gameObject);
         }
         

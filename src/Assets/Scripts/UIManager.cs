@@ -178,10 +178,9 @@ public class UIManager : SingletonMonoBehaviour<UIManager> {
     /// </summary>
     public void UpdateChangeButtonCountdown(int countdown)
     {
-        var warning = countdown.ToString();
         if (_countDownText != null)
         {
-            _countDownText.text = warning;
+            _countDownText.text = countdown.ToString();
         }
     }
 
