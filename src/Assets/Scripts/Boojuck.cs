@@ -39,9 +39,9 @@ public class Boojuck : MonoBehaviour
 
             }
         }
-        viewer();
+        UpdateView();
     }
-    void viewer()
+    void UpdateView()
     {
         spack_per.text = GetThousandCommaText(PlayerPrefs.GetFloat("luck", 5f)) + "%";
         spack_ad.text = PlayerPrefs.GetInt("luck_ad", 50).ToString() + "%";
@@ -64,7 +64,7 @@ public class Boojuck : MonoBehaviour
                 Lang_t[i].text = ko[i];
             }
         }
-        viewer();
+        UpdateView();
     }
 
     void Update()
