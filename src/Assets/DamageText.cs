@@ -93,6 +93,6 @@ public class DamageText : MonoBehaviour
     }
     public string GetThousandCommaText(float data)
     {
-        return string.Format($"{{0:#,###}}", data);
+        return string.Format("{0:#,###}", data);
     }
 }

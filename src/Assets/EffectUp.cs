@@ -240,11 +240,11 @@ public class EffectUp : MonoBehaviour
         {
             if (!PlayerPrefs.GetString("lang", "English").Equals("Korean"))
             {
-                fail_m.text = $"-1 in case of failure";
+                fail_m.text = "-1 in case of failure";
             }
             else
             {
-                fail_m.text = $"강화 실패시 -1강";
+                fail_m.text = "강화 실패시 -1강";
             }
         }
         else
@@ -254,6 +254,6 @@ public class EffectUp : MonoBehaviour
     }
     public string GetThousandCommaText(float data)
     {
-        return string.Format($"{{0:#,###}}", data);
+        return string.Format("{0:#,###}", data);
     }
 }

@@ -94,6 +94,6 @@ public class ADUP : MonoBehaviour
     }
     public string GetThousandCommaText(float data)
     {
-        return string.Format($"{{0:#,###}}", data);
+        return string.Format("{0:#,###}", data);
     }
 }

@@ -73,10 +73,10 @@ public class Boojuck : MonoBehaviour
     }
     public string GetThousandCommaText(float data)
     {
-        return string.Format($"{{0:#,###.#}}", data);
+        return string.Format("{0:#,###.#}", data);
     }
     public string GetThousandCommaText0(float data)
     {
-        return string.Format($"{{0:#,###}}", data);
+        return string.Format("{0:#,###}", data);
     }
 }
